@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class iAd : MonoBehaviour {
+	public bool dontDestroy;
+	public bool showOnTop = true;
+}
