@@ -679,6 +679,7 @@ public class PlayingScreen : MonoBehaviour {
 					StartCoroutine (moveDownEffect (temTile, new Vector3 (temTile.transform.position.x,
 						temTile.GetComponent<TileView>().getY(tiles [row, column].row)), duration));
 					temTile.name = row + "-" + column;
+					temTile.GetComponent<TileView>().row = row;
 				}
 			}
 		} 

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+public class ChangedTiles : EventArgs
+{
+	public Change changedType;
+	public Tile[,] newTiles;
+
+	public ChangedTiles (Change changedType, Tile[,] newTiles, List<Tile> removedTiles)
+	{
+		this.changedType = changedType;
+		this.newTiles = newTiles;
+	}
+}
