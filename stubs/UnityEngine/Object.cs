@@ -182,6 +182,8 @@ namespace UnityEngine
 
 		public Transform Find (string path)
 		{
+			if (path.StartsWith ("/"))
+				return GameObject.Find (path) != null ? GameObject.Find (path).transform : null;
 			Transform current = this;
 			foreach (string part in path.Split ('/')) {
 				current = current.children.FirstOrDefault (child => child.name == part);
