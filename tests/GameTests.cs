@@ -58,6 +58,18 @@ public class GameTests
 	}
 
 	[Fact]
+	public void AlertSoundsWhenTheStackRisesToTheRowBelowTheTop ()
+	{
+		using (Game game = new Game ()) {
+			game.Play ();
+			game.Board ("2.....", "1.....", "2.....", "1.....", "2.....", "1.....", "2.....", "1.....", "2.....", "3.4...");
+			game.Click ("1-2");
+			Assert.Contains ("plays once alert", game.output.ToString ());
+			Assert.False (game.Shows ("resultScreenCam"));
+		}
+	}
+
+	[Fact]
 	public void ADropThatLinesUpThreeBreaksThemAsACombo ()
 	{
 		using (Game game = new Game ()) {
@@ -156,7 +168,7 @@ public class GameTests
 			game.Play ();
 			GameOver (game);
 			Assert.Equal ("gameover", game.screen.result.sprite.name);
-			Assert.False (game.screen.nextMissionBtn.activeSelf);
+			Assert.False (game.screen.nextMissionBtn.activeInHierarchy);
 			Assert.NotNull (GameObject.Find ("result1(Clone)"));
 			Assert.Equal (5, PlayerPrefs.GetInt ("score"));
 			Assert.Equal (1, PlayerPrefs.GetInt ("LastScore"));
@@ -237,7 +249,7 @@ public class GameTests
 			game.Click ("1-0");
 			Assert.True (game.Shows ("resultScreenCam"));
 			Assert.Equal ("clear", game.screen.result.sprite.name);
-			Assert.True (game.screen.nextMissionBtn.activeSelf);
+			Assert.True (game.screen.nextMissionBtn.activeInHierarchy);
 			Assert.Contains ("plays once mission_clear_melody", game.output.ToString ());
 
 			game.Click ("nextMissionBtn");

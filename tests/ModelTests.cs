@@ -70,14 +70,21 @@ public class ModelTests
 	}
 
 	[Fact]
-	public void ARowRisesFromBelowAndTheTopRowEndsTheGame ()
+	public void ANewRowRisesFromBelowAndLiftsTheStack ()
 	{
-		Board ("1.....", "2.....", "3.....", "4.....", "1.....", "2.....", "3.....", "4.....", "1.....", "2.....");
+		Board ("1.....", "2.....");
 		model.spawnTiles ();
 		model.elevate ();
 		Assert.Equal ("icon02", model.tiles [2, 0].name);
+		Assert.Equal ("icon01", model.tiles [3, 0].name);
 		Assert.All (Enumerable.Range (0, 6), column => Assert.NotNull (model.tiles [1, column]));
 		Assert.Null (model.tiles [0, 0]);
+	}
+
+	[Fact]
+	public void TheRowBelowTheTopAlertsAndTheTopRowEndsTheGame ()
+	{
+		Board ("1.....", "2.....", "3.....", "4.....", "1.....", "2.....", "3.....", "4.....", "1.....", "2.....", "3.....");
 		model.checkAlerter ();
 		Assert.Equal (new[] { PlayingAction.ALERT }, actions);
 

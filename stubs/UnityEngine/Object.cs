@@ -53,8 +53,6 @@ namespace UnityEngine
 			UnityPlayer.objects.Add (this);
 		}
 
-		public bool activeSelf { get { return active; } }
-
 		public bool activeInHierarchy {
 			get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -64,7 +62,7 @@ namespace UnityEngine
 			T component = new T { gameObject = this };
 			components.Add (component);
 			if (!UnityPlayer.loading)
-				UnityPlayer.Enable (this);
+				UnityPlayer.Enable (this, component);
 			return component;
 		}
 
@@ -227,11 +225,6 @@ namespace UnityEngine
 		public void InvokeRepeating (string methodName, float time, float repeatRate)
 		{
 			UnityPlayer.invokes.Add (new UnityPlayer.Invocation { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
-		}
-
-		public void CancelInvoke ()
-		{
-			UnityPlayer.invokes.RemoveAll (invocation => invocation.owner == this);
 		}
 
 		public void CancelInvoke (string methodName)

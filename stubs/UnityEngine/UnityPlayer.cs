@@ -210,11 +210,11 @@ namespace UnityEngine
 			return objects.Where (go => go.activeInHierarchy).SelectMany (go => go.components.OfType<MonoBehaviour> ()).Where (b => b.enabled).ToList ();
 		}
 
-		internal static void Enable (GameObject go)
+		internal static void Enable (GameObject go, Component only = null)
 		{
 			if (!go.activeInHierarchy)
 				return;
-			foreach (MonoBehaviour behaviour in Hierarchy (go).SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ()) {
+			foreach (MonoBehaviour behaviour in Hierarchy (go).SelectMany (o => o.components.OfType<MonoBehaviour> ()).Where (b => only == null || b == only).ToList ()) {
 				if (!behaviour.awoken) {
 					behaviour.awoken = true;
 					Call (behaviour, "Awake");
@@ -236,7 +236,16 @@ namespace UnityEngine
 
 		internal static GameObject Clone (GameObject original)
 		{
-			GameObject copy = new GameObject (original.name + "(Clone)") { tag = original.tag, active = original.active };
+			GameObject copy = Copy (original);
+			copy.name += "(Clone)";
+			if (!loading)
+				Enable (copy);
+			return copy;
+		}
+
+		static GameObject Copy (GameObject original)
+		{
+			GameObject copy = new GameObject (original.name) { tag = original.tag, active = original.active };
 			copy.transform.localPosition = original.transform.localPosition;
 			copy.transform.localScale = original.transform.localScale;
 			foreach (Component component in original.components.Skip (1)) {
@@ -247,9 +256,7 @@ namespace UnityEngine
 				copy.components.Add (clone);
 			}
 			foreach (Transform child in original.transform.children)
-				Clone (child.gameObject).transform.SetParent (copy.transform);
-			if (!loading)
-				Enable (copy);
+				Copy (child.gameObject).transform.SetParent (copy.transform);
 			return copy;
 		}
 
