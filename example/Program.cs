@@ -78,7 +78,7 @@ public static class Program
 	static string Cell (string name)
 	{
 		GameObject tile = GameObject.FindGameObjectsWithTag ("Tile").FirstOrDefault (go => go.name == name);
-		return tile == null ? "." : tile.GetComponent<SpriteRenderer> ().sprite.name.Replace ("icon0", string.Empty);
+		return tile == null ? "." : tile.GetComponent<SpriteRenderer> ().sprite.name.Substring (5, 1);
 	}
 
 	static string Digits (GameObject[] shown, string prefix)
