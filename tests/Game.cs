@@ -1,7 +1,6 @@
 // Test helper: plays a scene as the start builds it, with a PlayerPrefs file of its own, and keeps what the stand-ins print.
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -46,17 +45,19 @@ public class Game : IDisposable
 	}
 
 	// Rows top first, each a kind digit or '.' a column; the last string is row 1.
-	public void Board (params string[] rows)
+	public static void Fill (PlayingModel model, params string[] rows)
 	{
-		PlayingModel model = screen.playingModel;
 		model.resetTiles ();
-		for (int i = 0; i < rows.Length; i++) {
-			int row = rows.Length - i;
+		for (int i = 0; i < rows.Length; i++)
 			for (int column = 0; column < model.columnNum; column++)
 				if (rows [i] [column] != '.')
-					model.tiles [row, column] = new Tile (row, column, "icon0" + rows [i] [column]);
-		}
-		screen.OnChangedTiles (this, new ChangedTiles (Change.REMOVED_TILES, model.tiles, null));
+					model.tiles [rows.Length - i, column] = new Tile (rows.Length - i, column, "icon0" + rows [i] [column]);
+	}
+
+	public void Board (params string[] rows)
+	{
+		Fill (screen.playingModel, rows);
+		screen.OnChangedTiles (this, new ChangedTiles (Change.REMOVED_TILES, screen.playingModel.tiles, null));
 		UnityPlayer.Run (0.1f);
 	}
 
@@ -64,11 +65,6 @@ public class Game : IDisposable
 	{
 		Tile tile = screen.playingModel.tiles [row, column];
 		return tile == null ? "." : tile.name.Substring (5);
-	}
-
-	public int TilesOf (string kind)
-	{
-		return screen.playingModel.tiles.Cast<Tile> ().Count (tile => tile != null && tile.row > 0 && tile.name == "icon0" + kind);
 	}
 
 	public void Dispose ()

@@ -19,13 +19,9 @@ public class ModelTests
 		model.playingActionHandler += (sender, e) => actions.Add (e.action);
 	}
 
-	// Rows top first, each a kind digit or '.' a column; the last string is row 1.
 	void Board (params string[] rows)
 	{
-		for (int i = 0; i < rows.Length; i++)
-			for (int column = 0; column < model.columnNum; column++)
-				if (rows [i] [column] != '.')
-					model.tiles [rows.Length - i, column] = new Tile (rows.Length - i, column, "icon0" + rows [i] [column]);
+		Game.Fill (model, rows);
 	}
 
 	static string[] Cells (IEnumerable<Tile> tiles)
