@@ -224,6 +224,12 @@ public class GameTests
 			Assert.Equal ("Player", Text ("fbName1"));
 			Assert.Equal ("9", Text ("fbScore1"));
 			Assert.Equal (string.Empty, Text ("fbName2"));
+			FacebookRanking ranking = GameObject.Find ("RankFb").GetComponent<FacebookRanking> ();
+			ranking.GetListScore ();
+			ranking.GetListScore ();
+			UnityPlayer.Run (0.1f);
+			Assert.Equal ("blank", GameObject.Find ("fbAvatar1").GetComponent<Image> ().sprite.name);
+			Assert.Null (GameObject.Find ("fbAvatar2").GetComponent<Image> ().sprite);
 
 			game.Click ("ButtonRankLocal");
 			Assert.NotNull (GameObject.Find ("RankLocal"));
@@ -300,9 +306,10 @@ public class GameTests
 			game.Click ("shareTwitter");
 			Assert.StartsWith ("I just got 1 points", Text ("twitterBox/label"));
 			game.Click ("twitterBox/Image/OK", 0.5f);
+			Assert.Contains ("[twitter] tweet: I just got 1 points in my last play of Zombie Neko! My highest score is 1! http://app.example/share @example_game", game.output.ToString ());
+			Assert.DoesNotContain ("[twitter] tweet: " + Environment.NewLine, game.output.ToString ());
 			if (GameObject.Find ("twitterBox/Image/OK") != null)
 				game.Click ("twitterBox/Image/OK", 0.5f);
-			Assert.Contains ("[twitter] tweet: I just got 1 points in my last play of Zombie Neko! My highest score is 1! http://app.example/share @example_game", game.output.ToString ());
 			Assert.StartsWith ("Twitterにツイートを投稿しました。", Text ("twitterBox/label"));
 			UnityPlayer.Run (2);
 			Assert.Null (GameObject.Find ("twitterBox"));
@@ -312,7 +319,7 @@ public class GameTests
 				game.Click ("shareLINE");
 				Assert.StartsWith ("今回ゾンビ猫で1点取ったよ！", Text ("LINEBox/label"));
 				game.Click ("LINEBox/OK");
-				Assert.Contains ("[url] http://line.me/R/msg/text/今回ゾンビ猫で1点取ったよ！ハイスコアは1だよ！", game.output.ToString ());
+				Assert.Contains ("[url] http://line.me/R/msg/text/" + Uri.EscapeDataString ("今回ゾンビ猫で1点取ったよ！ハイスコアは1だよ！ http://app.example/share"), game.output.ToString ());
 				Assert.Null (GameObject.Find ("LINEBox"));
 				Assert.False (PlayingModel.windowPopped);
 			} finally {

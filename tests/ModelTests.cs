@@ -54,9 +54,11 @@ public class ModelTests
 	public void ComboNeedsThreeInALineAmongMovedTilesAndTakesTheirWholeGroup ()
 	{
 		Board ("1.....", "1.....", "12....");
+		bool removedAds = PlayingModel.isRemovedAds;
 		model.checkAutoBreak ();
 		Assert.Empty (breaks);
 		Assert.Contains (PlayingAction.POWER_ENABLE, actions);
+		Assert.Equal (removedAds, PlayingModel.isRemovedAds);
 
 		model.tiles [3, 0].movedRow = 1;
 		model.checkAutoBreak ();

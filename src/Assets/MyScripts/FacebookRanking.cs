@@ -37,6 +37,7 @@ public class FacebookRanking : MonoBehaviour
     {
         txtNotify.text = string.Empty;
 		FacebookManager.loginFailedEvent -= loginFailedEvent;
+        FacebookManager.reauthorizationSucceededEvent -= LoginFb;
     }
 
     private void loginFailedEvent( P31Error error )
@@ -195,6 +196,7 @@ public class FacebookRanking : MonoBehaviour
 
                 // ask for additional publish permissions
                 FacebookCombo.reauthorizeWithPublishPermissions(perms, FacebookSessionDefaultAudience.Friends);    
+                FacebookManager.reauthorizationSucceededEvent -= LoginFb;
                 FacebookManager.reauthorizationSucceededEvent += LoginFb;
             }
             else
@@ -279,7 +281,7 @@ public class FacebookRanking : MonoBehaviour
         Texture2D texPic = www.texture;
 
         Sprite sprite1 = Sprite.Create(texPic, new Rect(0, 0, texPic.width, texPic.height), new Vector2(5, 0.5f));
-		listAvatar[m_friendsLoaded].sprite = sprite1;
+		listAvatar[position - 1].sprite = sprite1;
         m_friendsLoaded++;
     }
 }

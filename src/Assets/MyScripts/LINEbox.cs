@@ -19,7 +19,7 @@ public class LINEbox : MonoBehaviour
 
     public void OKClicked()
     {
-        string linString = "http://line.me/R/msg/text/" + ShareGame.ShareString();
+        string linString = "http://line.me/R/msg/text/" + System.Uri.EscapeDataString(ShareGame.ShareString());
         Application.OpenURL(linString);
         CancelClicked();
     }

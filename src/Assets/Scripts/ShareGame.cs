@@ -36,7 +36,8 @@ public class ShareGame : MonoBehaviour
 
 		private void loginSucceeded (string username)
 		{
-				TwitterCombo.postStatusUpdate (statustwitter);
+				if (statustwitter != string.Empty)
+						TwitterCombo.postStatusUpdate (statustwitter);
 		}
 
 		private void loginFailedEvent (P31Error error)
@@ -108,6 +109,7 @@ public class ShareGame : MonoBehaviour
 		void ShareTwitter ()
 		{
 				if (twitterBox != null && !PlayingModel.windowPopped) {
+						statustwitter = ShareString () + " @example_game";
 						twitterBox.SetActive (true);
 				PlayingModel.windowPopped = true;
 				}

@@ -270,7 +270,6 @@ public class PlayingModel
 			OnSelectedTiles (new CollectedTileEvent (selectedTiles, Command.AUTO_BREAK));			
 		} else {
 			//Free enable power
-			isRemovedAds = !isRemovedAds;
 			System.Collections.Hashtable div = new System.Collections.Hashtable();
 			div.Add ("Enable power", "NO DATA");
 			OnPlayingAction(new PlayingEvent(PlayingAction.POWER_ENABLE, div));
