@@ -15,7 +15,7 @@ public class ModelTests
 		Environment.SetEnvironmentVariable ("UNITY_PLAYERPREFS", Path.GetTempFileName ());
 		model = new PlayingModel ();
 		model.resetTiles ();
-		model.selectedTilesHanlder += (sender, e) => breaks.Add (e);
+		model.selectedTilesHandler += (sender, e) => breaks.Add (e);
 		model.playingActionHandler += (sender, e) => actions.Add (e.action);
 	}
 

@@ -22,7 +22,7 @@ public class RankingLocal : MonoBehaviour
 				lstscore [i].text = "0";
 			}
 		} else {
-			sscore = PlayerPrefs.GetString ("ListScore").ToString ();
+			sscore = PlayerPrefs.GetString ("ListScore");
 			string[] tokens = sscore.Split (',');
 			for (int i = 0; i < tokens.Length; i++) {
 				lstscore [i].text = tokens [i];

@@ -225,9 +225,9 @@ public class PlayingScreen : MonoBehaviour {
 		backBtnFromPauseScreen.GetComponent<ButtonScript> ().click = new MouseClick (controller.newBackToMenu);
 
 		
-		playingModel.selectedTilesHanlder += new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
+		playingModel.selectedTilesHandler += new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
 
-		playingModel.changedTilesHanlder += new System.EventHandler<ChangedTiles> (OnChangedTiles);
+		playingModel.changedTilesHandler += new System.EventHandler<ChangedTiles> (OnChangedTiles);
 		playingModel.playingActionHandler += new System.EventHandler<PlayingEvent> (OnPlayingAction);
 	}
 
@@ -526,8 +526,8 @@ public class PlayingScreen : MonoBehaviour {
 	}
 		
 	public IEnumerator showGameOver(float duration) {
-		playingModel.selectedTilesHanlder -= new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
-		playingModel.changedTilesHanlder -= new System.EventHandler<ChangedTiles> (OnChangedTiles);
+		playingModel.selectedTilesHandler -= new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
+		playingModel.changedTilesHandler -= new System.EventHandler<ChangedTiles> (OnChangedTiles);
 		yield return new WaitForSeconds (duration);
 		Application.LoadLevel (Constants.playSceneName);
 	}
@@ -555,8 +555,8 @@ public class PlayingScreen : MonoBehaviour {
 			musicManager.GetComponent<MusicManager> ().stopMusic ();
 		}
 
-		playingModel.selectedTilesHanlder -= new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
-		playingModel.changedTilesHanlder -= new System.EventHandler<ChangedTiles> (OnChangedTiles);
+		playingModel.selectedTilesHandler -= new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
+		playingModel.changedTilesHandler -= new System.EventHandler<ChangedTiles> (OnChangedTiles);
 		showResultScreen ();
 	}
 	
@@ -565,16 +565,16 @@ public class PlayingScreen : MonoBehaviour {
 	}
 	
 	private void changeScreenState(PlayingEvent e) {
-		playingModel.selectedTilesHanlder -= new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
-		playingModel.changedTilesHanlder -= new System.EventHandler<ChangedTiles> (OnChangedTiles);
+		playingModel.selectedTilesHandler -= new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
+		playingModel.changedTilesHandler -= new System.EventHandler<ChangedTiles> (OnChangedTiles);
 	}
 	
 	public void doPauseScreen () {
 		mission.isPaused = true;
 		adsManager.setBannerVisible(false);
 		adsManager.setFullBannerVisible(true);
-		playingModel.selectedTilesHanlder -= new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
-		playingModel.changedTilesHanlder -= new System.EventHandler<ChangedTiles> (OnChangedTiles);
+		playingModel.selectedTilesHandler -= new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
+		playingModel.changedTilesHandler -= new System.EventHandler<ChangedTiles> (OnChangedTiles);
 
 		stopButton.GetComponent<CircleCollider2D> ().enabled = false;
 		lineBreakButton.GetComponent<CircleCollider2D> ().enabled = false;
@@ -587,8 +587,8 @@ public class PlayingScreen : MonoBehaviour {
 		mission.isPaused = false;
         adsManager.setBannerVisible(false);
 		adsManager.setFullBannerVisible(false);
-		playingModel.selectedTilesHanlder += new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
-		playingModel.changedTilesHanlder += new System.EventHandler<ChangedTiles> (OnChangedTiles);
+		playingModel.selectedTilesHandler += new System.EventHandler<CollectedTileEvent> (OnSelectedTiles);
+		playingModel.changedTilesHandler += new System.EventHandler<ChangedTiles> (OnChangedTiles);
 
 		stopButton.GetComponent<CircleCollider2D> ().enabled = true;
 		lineBreakButton.GetComponent<CircleCollider2D> ().enabled = true;

@@ -24,7 +24,7 @@ public class PlayingModel
 	public  static bool isMusicOn = true;
 	public int minusLines = 3;
 	public int breakTilePerLine = 3;
-	private int heightestRow = 13;//meaning alert row and top level
+	private int highestRow = 13;//meaning alert row and top level
 	//member of tile
 	public   int rowMax = 14;
 	public   int rowNum = 4;
@@ -50,8 +50,8 @@ public class PlayingModel
 		}
 	}
 	
-	public event EventHandler<CollectedTileEvent> 	selectedTilesHanlder;
-	public event EventHandler<ChangedTiles> 		changedTilesHanlder;
+	public event EventHandler<CollectedTileEvent> 	selectedTilesHandler;
+	public event EventHandler<ChangedTiles> 		changedTilesHandler;
 	public event EventHandler<PlayingEvent> 		playingActionHandler;
 	
 	public void initializeTiles()
@@ -110,14 +110,14 @@ public class PlayingModel
 	}
 	
 	protected virtual void OnSelectedTiles(CollectedTileEvent e){		
-		if (selectedTilesHanlder != null) {
-			selectedTilesHanlder(this, e);
+		if (selectedTilesHandler != null) {
+			selectedTilesHandler(this, e);
 		}
 	}
 	
 	protected virtual void OnChangedTiles(ChangedTiles e){
-		if (changedTilesHanlder != null) {
-			changedTilesHanlder(this, e);
+		if (changedTilesHandler != null) {
+			changedTilesHandler(this, e);
 		}
 	}
 	
@@ -233,7 +233,7 @@ public class PlayingModel
 	public void handleTargetClickedState (int r, int c)
 	{	
 		string name = tiles [r, c].name;
-		for (int row = fixedRow; row <= heightestRow; row++) {
+		for (int row = fixedRow; row <= highestRow; row++) {
 			for (int column = 0; column < columnNum; column++) {
 				if (tiles [row, column] != null) {					
 					if (tiles [row, column].name.Equals (name,  StringComparison.Ordinal)) {
@@ -270,9 +270,9 @@ public class PlayingModel
 			OnSelectedTiles (new CollectedTileEvent (selectedTiles, Command.AUTO_BREAK));			
 		} else {
 			//Free enable power
-			System.Collections.Hashtable div = new System.Collections.Hashtable();
-			div.Add ("Enable power", "NO DATA");
-			OnPlayingAction(new PlayingEvent(PlayingAction.POWER_ENABLE, div));
+			Hashtable data = new Hashtable();
+			data.Add ("Enable power", "NO DATA");
+			OnPlayingAction(new PlayingEvent(PlayingAction.POWER_ENABLE, data));
 		}
 	}
 	
@@ -332,7 +332,7 @@ public class PlayingModel
 				}
 			}
 			
-			if (r < heightestRow - 2) {
+			if (r < highestRow - 2) {
 				if (tiles [r + 1, c] != null && tiles [r + 2, c] != null) {
 					if (tile.name.Equals (tiles [r + 1, c].name, StringComparison.Ordinal) && tile.name.Equals (tiles [r + 2, c].name, StringComparison.Ordinal)) {
 						tile.isAutoBreak = true;
@@ -367,7 +367,7 @@ public class PlayingModel
 				}
 			}
 			
-			if (r > 1 && r < heightestRow - 1) {	
+			if (r > 1 && r < highestRow - 1) {	
 				if (tiles [r - 1, c] != null && tiles [r + 1, c] != null) {
 					if (tile.name.Equals (tiles [r - 1, c].name, StringComparison.Ordinal) && tile.name.Equals (tiles [r + 1, c].name, StringComparison.Ordinal)) {
 						tile.isAutoBreak = true;
@@ -405,7 +405,7 @@ public class PlayingModel
 				}
 			}			
 			
-			if (r < heightestRow - breakTilePerLine+1) {
+			if (r < highestRow - breakTilePerLine+1) {
 				if (tiles [r + 1, c] != null && tiles [r + 2, c] != null) {
 					if (tile.name.Equals (tiles [r + 1, c].name, StringComparison.Ordinal) && tile.name.Equals (tiles [r + 2, c].name, StringComparison.Ordinal)) {
 						tile.isAutoBreak = true;
@@ -474,9 +474,9 @@ public class PlayingModel
 	public void removeAds ()
 	{		
 		isRemovedAds = !isRemovedAds;
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		div.Add ("removed ads", "NO DATA");
-		OnPlayingAction(new PlayingEvent(PlayingAction.REMOVED_ADS, div));
+		Hashtable data = new Hashtable();
+		data.Add ("removed ads", "NO DATA");
+		OnPlayingAction(new PlayingEvent(PlayingAction.REMOVED_ADS, data));
 	}
 	
 	public bool checkGameOver ()
@@ -497,8 +497,8 @@ public class PlayingModel
 		}else {
 			for (int c = 0; c < columnNum; c++) {
 				if (tiles [gameOverRow-1, c] != null) {
-					System.Collections.Hashtable div = new System.Collections.Hashtable();
-					OnPlayingAction(new PlayingEvent(PlayingAction.ALERT, div));
+					Hashtable data = new Hashtable();
+					OnPlayingAction(new PlayingEvent(PlayingAction.ALERT, data));
 					return;
 				}
 			}
@@ -515,39 +515,39 @@ public class PlayingModel
 	
 	public void cleanTile()
 	{		
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		OnPlayingAction(new PlayingEvent(PlayingAction.ENDGAME, div));	
+		Hashtable data = new Hashtable();
+		OnPlayingAction(new PlayingEvent(PlayingAction.ENDGAME, data));	
 	}
 	
 	public void reset()
 	{	
 		Debug.LogError("ResetOnPauseScreen");
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		OnPlayingAction(new PlayingEvent(PlayingAction.FUCK, div));
+		Hashtable data = new Hashtable();
+		OnPlayingAction(new PlayingEvent(PlayingAction.FUCK, data));
 		point = 0;
 	}
 	
 	public void finishGame()
 	{		
-		System.Collections.Hashtable div = new System.Collections.Hashtable();		
-		int hightScore = 0;
+		Hashtable data = new Hashtable();		
+		int highScore = 0;
 		if (!PlayerPrefs.HasKey ("score")) {
 			PlayerPrefs.SetInt ("score", point);
 		} else {
-			hightScore = int.Parse(PlayerPrefs.GetInt ("score").ToString());
-			if (hightScore < point) {
+			highScore = PlayerPrefs.GetInt ("score");
+			if (highScore < point) {
 				PlayerPrefs.SetInt ("score", point);
 			}
 		}
 		PlayerPrefs.SetInt ("LastScore", point);
 		PlayerPrefs.Save ();
 		SaveListScore (point);
-		div.Add ("YouScore", point);
-		div.Add ("HightScore", hightScore);
+		data.Add ("YouScore", point);
+		data.Add ("HightScore", highScore);
 		resetTiles ();
 		initializeTiles ();
 		windowPopped = false;
-		OnPlayingAction(new PlayingEvent(PlayingAction.GAME_OVER, div));
+		OnPlayingAction(new PlayingEvent(PlayingAction.GAME_OVER, data));
 		point = 0;
 	}
 	
@@ -557,19 +557,18 @@ public class PlayingModel
 			list = score+",0,0,0,0";
 			PlayerPrefs.SetString ("ListScore",list);
 		} else {
-			list = PlayerPrefs.GetString("ListScore").ToString();
-			String[] tempList = list.Split(',');
-			List<int> list_int = new List<int>();
+			list = PlayerPrefs.GetString("ListScore");
+			String[] tokens = list.Split(',');
+			List<int> scores = new List<int>();
 			Debug.Log("===================================="+list);
-			for(int i = 0; i < tempList.Length; i ++){
-				list_int.Add(int.Parse(tempList[i]));
+			for(int i = 0; i < tokens.Length; i ++){
+				scores.Add(int.Parse(tokens[i]));
 			}
-			list = String.Empty;
-			list_int.Add(score);
-			list_int.Sort();
-			list = list_int[list_int.Count-1].ToString();
+			scores.Add(score);
+			scores.Sort();
+			list = scores[scores.Count-1].ToString();
 			for(int i = 2; i < 6; i ++){
-				list = list + "," + list_int[list_int.Count-i];
+				list = list + "," + scores[scores.Count-i];
 			}
 			PlayerPrefs.SetString ("ListScore", list);
 		}
@@ -588,54 +587,54 @@ public class PlayingModel
 	public void increasePoint (int addedPoint)
 	{
 		point += addedPoint;
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		div.Add ("point", point);
-		OnPlayingAction(new PlayingEvent(PlayingAction.ADD_POINT, div));	
+		Hashtable data = new Hashtable();
+		data.Add ("point", point);
+		OnPlayingAction(new PlayingEvent(PlayingAction.ADD_POINT, data));	
 	}
 	
 	public void pauseState ()
 	{		
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		div.Add("empty", "NO DATA");
-		OnPlayingAction(new PlayingEvent(PlayingAction.PAUSE, div));
+		Hashtable data = new Hashtable();
+		data.Add("empty", "NO DATA");
+		OnPlayingAction(new PlayingEvent(PlayingAction.PAUSE, data));
 	}
 	
 	public void resumeState ()
 	{		
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		div.Add("empty", "NO DATA");
-		OnPlayingAction(new PlayingEvent(PlayingAction.RESUME, div));
+		Hashtable data = new Hashtable();
+		data.Add("empty", "NO DATA");
+		OnPlayingAction(new PlayingEvent(PlayingAction.RESUME, data));
 	}
 	
 	public void backToMenuState ()
 	{
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		div.Add("empty", "NO DATA");
-		OnPlayingAction(new PlayingEvent(PlayingAction.GO_MENU, div));
+		Hashtable data = new Hashtable();
+		data.Add("empty", "NO DATA");
+		OnPlayingAction(new PlayingEvent(PlayingAction.GO_MENU, data));
 	}
 	
 	public void screenChange ()
 	{		
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		div.Add("GoPlayScreen", "NO DATA");
-		OnPlayingAction(new PlayingEvent(PlayingAction.GO_PLAY, div));
+		Hashtable data = new Hashtable();
+		data.Add("GoPlayScreen", "NO DATA");
+		OnPlayingAction(new PlayingEvent(PlayingAction.GO_PLAY, data));
 	}
 	
 	public void changeMusic ()
 	{
 		isMusicOn = !isMusicOn;
 		PlayerPrefs.SetInt("isMusicOn", isMusicOn? 1 : 0);			
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		div.Add("Music", isMusicOn);
-		OnPlayingAction(new PlayingEvent(PlayingAction.CHAGNE_MUSIC, div));
+		Hashtable data = new Hashtable();
+		data.Add("Music", isMusicOn);
+		OnPlayingAction(new PlayingEvent(PlayingAction.CHAGNE_MUSIC, data));
 	}	
 	public void changeSound ()
 	{
 		isSoundOn = !isSoundOn;
 		PlayerPrefs.SetInt("isSoundOn", isSoundOn? 1 : 0);			
-		System.Collections.Hashtable div = new System.Collections.Hashtable();
-		div.Add("Sound", isSoundOn);
-		OnPlayingAction(new PlayingEvent(PlayingAction.CHANGE_SOUND, div));
+		Hashtable data = new Hashtable();
+		data.Add("Sound", isSoundOn);
+		OnPlayingAction(new PlayingEvent(PlayingAction.CHANGE_SOUND, data));
 	}
 	
 	public static string ranName (int x)
