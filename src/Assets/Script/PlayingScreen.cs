@@ -65,7 +65,7 @@ public class PlayingScreen : MonoBehaviour {
 
 	private int gameStartCounter;
 	private int losses;
-	private int maxlosses = 2;
+	private int maxLosses = 2;
 
 	void Awake () { 
 		mission = GetComponent <Mission> ();
@@ -107,7 +107,7 @@ public class PlayingScreen : MonoBehaviour {
 			Application.Quit();
 		}
 		
-		if (powerClickAble && !pauseScreenCam.GetComponent<Camera>().enabled) {
+		if (powerClickAble && !pauseScreenCam.enabled) {
 			stopButton.GetComponent<CircleCollider2D> ().enabled = true;
 			lineBreakButton.GetComponent<CircleCollider2D> ().enabled = true;
 			targetButton.GetComponent<CircleCollider2D> ().enabled = true;
@@ -138,7 +138,7 @@ public class PlayingScreen : MonoBehaviour {
 	public void initialize () {		
 		reset ();
 
-		playScreenCam.GetComponent<Camera>().enabled = false;
+		playScreenCam.enabled = false;
 		
 		playingModel.isStop = false;
 		playingModel.isLineBreak = false;
@@ -410,8 +410,8 @@ public class PlayingScreen : MonoBehaviour {
 		for (int row = 0; row < playingModel.rowMax; row++) {
 			for (int column = 0; column < playingModel.columnNum; column++) {
 				if (playingModel.tiles [row, column] != null) {		
-					GameObject tempTile = GameObject.Find ( row + "-" + column);
-					Destroy (tempTile);
+					GameObject tileObject = GameObject.Find ( row + "-" + column);
+					Destroy (tileObject);
 				}
 			}
 		}
@@ -452,12 +452,12 @@ public class PlayingScreen : MonoBehaviour {
 		for (int row = 0; row < playingModel.rowMax; row++) {
 			for (int column = 0; column < playingModel.columnNum; column++) {
 				if (playingModel.tiles [row, column] != null) {		
-					GameObject temObj = GameObject.Find (row + "-" + column);
-					if (temObj != null) {
-						temObj.tag = "animation";
-						temObj.name = "removed";
-						StartCoroutine (brokenTileAnimation (temObj, 5.0f));
-						temObj.GetComponent<TileView> ().SetAnimationDestroy ();
+					GameObject tileObject = GameObject.Find (row + "-" + column);
+					if (tileObject != null) {
+						tileObject.tag = "animation";
+						tileObject.name = "removed";
+						StartCoroutine (brokenTileAnimation (tileObject, 5.0f));
+						tileObject.GetComponent<TileView> ().SetAnimationDestroy ();
 					}
 				}
 			}
@@ -492,13 +492,13 @@ public class PlayingScreen : MonoBehaviour {
 
 		adsManager.setBannerVisible(false);
 		musicManager.GetComponent<MusicManager>().ChangeToMusic2();
-		playScreenCam.GetComponent<Camera>().enabled = true;
-		startScreenCam.GetComponent<Camera>().enabled = false;
-		resultScreenCam.GetComponent<Camera>().enabled = false;
-		settingScreenCam.GetComponent<Camera>().enabled = false;
-		fbRankScreenCam.GetComponent<Camera>().enabled = false;
-		pauseScreenCam.GetComponent<Camera>().enabled = false;
-		missionScreenCam.GetComponent<Camera>().enabled = false;	
+		playScreenCam.enabled = true;
+		startScreenCam.enabled = false;
+		resultScreenCam.enabled = false;
+		settingScreenCam.enabled = false;
+		fbRankScreenCam.enabled = false;
+		pauseScreenCam.enabled = false;
+		missionScreenCam.enabled = false;	
 		CancelInvoke ("PlayAnimations");
 		InvokeRepeating ("PlayAnimations", 1, 2.5f);
 		adsManager.setFullBannerVisible(false);
@@ -513,9 +513,9 @@ public class PlayingScreen : MonoBehaviour {
 			int i = Random.Range(1, playingModel.rowMax);
 			int j = Random.Range(1, playingModel.columnNum);
 			if (playingModel.tiles [i, j] != null) {
-				GameObject temObj = GameObject.Find (i + "-" + j);
-				if (temObj != null) {
-					temObj.GetComponent<TileView>().SetAnimation1 ();
+				GameObject tileObject = GameObject.Find (i + "-" + j);
+				if (tileObject != null) {
+					tileObject.GetComponent<TileView>().SetAnimation1 ();
 				}
 				ok = false;
 			}
@@ -534,17 +534,17 @@ public class PlayingScreen : MonoBehaviour {
 	
 	public void newShowGameOver (PlayingEvent e) {
 		
-		int hightScore = (int)e.data ["HightScore"];
+		int highScore = (int)e.data ["HightScore"];
 		int yourScore = (int)e.data ["YouScore"];
 		
-		Debug.Log ("hight score: " + hightScore);
+		Debug.Log ("hight score: " + highScore);
 		Debug.Log ("your score: " + yourScore);
 		mission.checkCompletion ();
 		
 		lbYourScore.GetComponent<ImageNumber>().parseString1(yourScore.ToString ());
 
 		losses++;
-		if (losses >= maxlosses) {
+		if (losses >= maxLosses) {
 			adsManager.setFullBannerVisible (true);
 			losses = 0;
 		}
@@ -594,13 +594,13 @@ public class PlayingScreen : MonoBehaviour {
 		lineBreakButton.GetComponent<CircleCollider2D> ().enabled = true;
 		targetButton.GetComponent<CircleCollider2D> ().enabled = true;
 
-		playScreenCam.GetComponent<Camera>().enabled = true;
-		startScreenCam.GetComponent<Camera>().enabled = false;
-		resultScreenCam.GetComponent<Camera>().enabled = false;
-		settingScreenCam.GetComponent<Camera>().enabled = false;
-		fbRankScreenCam.GetComponent<Camera>().enabled = false;
-		pauseScreenCam.GetComponent<Camera>().enabled = false;
-		missionScreenCam.GetComponent<Camera>().enabled = false;
+		playScreenCam.enabled = true;
+		startScreenCam.enabled = false;
+		resultScreenCam.enabled = false;
+		settingScreenCam.enabled = false;
+		fbRankScreenCam.enabled = false;
+		pauseScreenCam.enabled = false;
+		missionScreenCam.enabled = false;
 	}
 	
 	private void updatePoint(PlayingEvent e) {		
@@ -653,11 +653,11 @@ public class PlayingScreen : MonoBehaviour {
 		
 		switch (e.changedType) {
 		case Change.ADDED_TILES:
-			 clearBoar ();
+			 clearBoard ();
 			StartCoroutine(elevateTiles(e.newTiles));
 			break;
 		case Change.REMOVED_TILES:
-			clearBoar();
+			clearBoard();
 			updateBoard (e.newTiles);
 			 break;
 		case Change.DROP_TILES:  
@@ -671,15 +671,15 @@ public class PlayingScreen : MonoBehaviour {
 			for (int column = 0; column < playingModel.columnNum; column ++) {	
 				if (tiles [row, column] != null && tiles [row, column].movedRow != 0) {	
 
-					GameObject temTile = GameObject.Find (tiles[row, column].getOldRow() + "-" + column);
-					if (temTile == null) {
+					GameObject tileObject = GameObject.Find (tiles[row, column].getOldRow() + "-" + column);
+					if (tileObject == null) {
 						continue;
 					}
 
-					StartCoroutine (moveDownEffect (temTile, new Vector3 (temTile.transform.position.x,
-						temTile.GetComponent<TileView>().getY(tiles [row, column].row)), duration));
-					temTile.name = row + "-" + column;
-					temTile.GetComponent<TileView>().row = row;
+					StartCoroutine (moveDownEffect (tileObject, new Vector3 (tileObject.transform.position.x,
+						tileObject.GetComponent<TileView>().getY(tiles [row, column].row)), duration));
+					tileObject.name = row + "-" + column;
+					tileObject.GetComponent<TileView>().row = row;
 				}
 			}
 		} 
@@ -711,10 +711,10 @@ public class PlayingScreen : MonoBehaviour {
 		controller.spawnAndElevate();
 	}
 
-	private IEnumerator moveDownEffect(GameObject obj, Vector3 postion, float duration) {
+	private IEnumerator moveDownEffect(GameObject obj, Vector3 position, float duration) {
 		Hashtable moveHash = new Hashtable ();
 		moveHash.Add ("time", duration);
-		moveHash.Add ("position", postion);
+		moveHash.Add ("position", position);
 		iTween.MoveTo (obj, moveHash);
 		yield return null;
 	}
@@ -783,17 +783,17 @@ public class PlayingScreen : MonoBehaviour {
 		controller.checkAlerter ();
 	}
 
-	public void clearBoar() {
-		GameObject[] game = GameObject.FindGameObjectsWithTag("Tile");
-		foreach (GameObject game1 in game) {
-			Destroy(game1);
+	public void clearBoard() {
+		GameObject[] tiles = GameObject.FindGameObjectsWithTag("Tile");
+		foreach (GameObject tile in tiles) {
+			Destroy(tile);
 		}
 	}
 	
 	private void breakTiles (CollectedTileEvent e, float duration) {
-		foreach (Tile temTile in e.selectedTiles) {
-			GameObject obj = GameObject.Find (temTile.row + "-" + temTile.column);	
-			mission.updateCounter (temTile.name, e.command == Command.AUTO_BREAK);
+		foreach (Tile tile in e.selectedTiles) {
+			GameObject obj = GameObject.Find (tile.row + "-" + tile.column);	
+			mission.updateCounter (tile.name, e.command == Command.AUTO_BREAK);
 			if (obj == null) { 
 				continue;
 			}
@@ -841,26 +841,26 @@ public class PlayingScreen : MonoBehaviour {
 		adsManager.setBannerVisible(false);
 		adsManager.setFullBannerVisible(true);
 
-		playScreenCam.GetComponent<Camera>().enabled = false;
-		startScreenCam.GetComponent<Camera>().enabled = false;
-		resultScreenCam.GetComponent<Camera>().enabled = false;
-		settingScreenCam.GetComponent<Camera>().enabled = true;
-		fbRankScreenCam.GetComponent<Camera>().enabled = false;
-		pauseScreenCam.GetComponent<Camera>().enabled = false;
-		missionScreenCam.GetComponent<Camera>().enabled = false;
+		playScreenCam.enabled = false;
+		startScreenCam.enabled = false;
+		resultScreenCam.enabled = false;
+		settingScreenCam.enabled = true;
+		fbRankScreenCam.enabled = false;
+		pauseScreenCam.enabled = false;
+		missionScreenCam.enabled = false;
 	}
 
 	public void showFbRankScreen() {
 		adsManager.setBannerVisible(false);
 		adsManager.setFullBannerVisible(false);
 
-		playScreenCam.GetComponent<Camera>().enabled = false;
-		startScreenCam.GetComponent<Camera>().enabled = false;
-		resultScreenCam.GetComponent<Camera>().enabled = false;
-		settingScreenCam.GetComponent<Camera>().enabled = false;
-		fbRankScreenCam.GetComponent<Camera>().enabled = true;
-		pauseScreenCam.GetComponent<Camera>().enabled = false;
-		missionScreenCam.GetComponent<Camera>().enabled = false;	
+		playScreenCam.enabled = false;
+		startScreenCam.enabled = false;
+		resultScreenCam.enabled = false;
+		settingScreenCam.enabled = false;
+		fbRankScreenCam.enabled = true;
+		pauseScreenCam.enabled = false;
+		missionScreenCam.enabled = false;	
 
 		RankLocal.SetActive (true);
 	}
@@ -869,13 +869,13 @@ public class PlayingScreen : MonoBehaviour {
 		MissionButtons.enabled = true;
 		adsManager.setBannerVisible(false);
 		adsManager.setFullBannerVisible(false);
-		 playScreenCam.GetComponent<Camera>().enabled = false;
-		startScreenCam.GetComponent<Camera>().enabled = false;
-		resultScreenCam.GetComponent<Camera>().enabled = false;
-		settingScreenCam.GetComponent<Camera>().enabled = false;
-		fbRankScreenCam.GetComponent<Camera>().enabled = false;
-		pauseScreenCam.GetComponent<Camera>().enabled = false;
-		missionScreenCam.GetComponent<Camera>().enabled = true;
+		 playScreenCam.enabled = false;
+		startScreenCam.enabled = false;
+		resultScreenCam.enabled = false;
+		settingScreenCam.enabled = false;
+		fbRankScreenCam.enabled = false;
+		pauseScreenCam.enabled = false;
+		missionScreenCam.enabled = true;
 
 		RankLocal.SetActive (false);
 		missionScreenCam.transform.parent.gameObject.SetActive (true);
@@ -884,15 +884,15 @@ public class PlayingScreen : MonoBehaviour {
 	public void goMenuScreen() {
 		adsManager.setBannerVisible(true);
 		adsManager.setFullBannerVisible(true);
-		 playScreenCam.GetComponent<Camera>().enabled = false;
-		startScreenCam.GetComponent<Camera>().enabled = true;
-		resultScreenCam.GetComponent<Camera>().enabled = false;
-		settingScreenCam.GetComponent<Camera>().enabled = false;
-		fbRankScreenCam.GetComponent<Camera>().enabled = false;
-		pauseScreenCam.GetComponent<Camera>().enabled = false;
+		 playScreenCam.enabled = false;
+		startScreenCam.enabled = true;
+		resultScreenCam.enabled = false;
+		settingScreenCam.enabled = false;
+		fbRankScreenCam.enabled = false;
+		pauseScreenCam.enabled = false;
 		
 		musicManager.GetComponent<MusicManager>().ChangeToMusic1();
-		missionScreenCam.GetComponent<Camera>().enabled = false;
+		missionScreenCam.enabled = false;
 
 		RankLocal.SetActive (false);
 	}
@@ -902,24 +902,24 @@ public class PlayingScreen : MonoBehaviour {
 		adsManager.setBannerVisible(false);
 		adsManager.setFullBannerVisible(true);
 
-		playScreenCam.GetComponent<Camera>().enabled = true;
-		startScreenCam.GetComponent<Camera>().enabled = false;
-		resultScreenCam.GetComponent<Camera>().enabled = true;
-		settingScreenCam.GetComponent<Camera>().enabled = false;
-		fbRankScreenCam.GetComponent<Camera>().enabled = false;
-		pauseScreenCam.GetComponent<Camera>().enabled = false;
-		missionScreenCam.GetComponent<Camera>().enabled = false;
+		playScreenCam.enabled = true;
+		startScreenCam.enabled = false;
+		resultScreenCam.enabled = true;
+		settingScreenCam.enabled = false;
+		fbRankScreenCam.enabled = false;
+		pauseScreenCam.enabled = false;
+		missionScreenCam.enabled = false;
 	}
 
 	public void showPauseScreen() {
 		
-		playScreenCam.GetComponent<Camera>().enabled = true;
-		startScreenCam.GetComponent<Camera>().enabled = false;
-		resultScreenCam.GetComponent<Camera>().enabled = false;
-		settingScreenCam.GetComponent<Camera>().enabled = false;
-		fbRankScreenCam.GetComponent<Camera>().enabled = false;
-		pauseScreenCam.GetComponent<Camera>().enabled = true;
-		missionScreenCam.GetComponent<Camera>().enabled = false;
+		playScreenCam.enabled = true;
+		startScreenCam.enabled = false;
+		resultScreenCam.enabled = false;
+		settingScreenCam.enabled = false;
+		fbRankScreenCam.enabled = false;
+		pauseScreenCam.enabled = true;
+		missionScreenCam.enabled = false;
 
 		adsManager.setFullBannerVisible(true);
 	}
