@@ -85,11 +85,11 @@ public class SoundFXManager:MonoBehaviour
 		myPlayer.PlayOneShot (blockcrash);
 	}
 
-	public void playBlockBreakSoundTemp (CollectedTileEvent blockName, int currentTopRow)
+	public void playBlockBreakSoundTemp (CollectedTileEvent brokenTiles, int currentTopRow)
 	{
-		if (blockName.selectedTiles.Count <= 0) { return;}
+		if (brokenTiles.selectedTiles.Count <= 0) { return;}
 		int idx = 5;
-		switch(blockName.selectedTiles[0].name){
+		switch(brokenTiles.selectedTiles[0].name){
 			case "icon01": idx = 0; break;
 			case "icon02": idx = 1; break;
 			case "icon03": idx = 2; break;

@@ -44,7 +44,7 @@ public class FacebookRanking : MonoBehaviour
 	{
 		Debug.Log("Facebook login failed: " + error);
 		txtNotify.text = "Error try again";
-        PostYouScore();
+        PostYourScore();
 	}
 
     public void LoginFb()
@@ -65,7 +65,7 @@ public class FacebookRanking : MonoBehaviour
             Debug.Log("Logged in");
             if (PlayerPrefs.GetInt("facebookAutologin") == 2)
             {
-                PostYouScore();
+                PostYourScore();
             }
             else if (PlayerPrefs.GetInt("facebookAutologin") == 1)
             {
@@ -77,8 +77,8 @@ public class FacebookRanking : MonoBehaviour
         }
         else
         {
-            var permss = new[] { "email", "user_friends"};
-            FacebookCombo.loginWithReadPermissions(permss);
+            var readPerms = new[] { "email", "user_friends"};
+            FacebookCombo.loginWithReadPermissions(readPerms);
             if (!loopFlag)
             {
                 Invoke("LoginFb", 5);
@@ -150,8 +150,8 @@ public class FacebookRanking : MonoBehaviour
 
                 Debug.Log(userID + " " + name + " " + score);
 
-				listText[i].text = name + string.Empty;
-				listTextScore[i].text = string.Empty + score;
+				listText[i].text = name;
+				listTextScore[i].text = score.ToString();
 				StartCoroutine(LoadFriendInfo( i + 1, userID, name, score));
             }
 			for (int j = i; j < 5; j++)
@@ -181,7 +181,7 @@ public class FacebookRanking : MonoBehaviour
         }
     }
 
-    private void PostYouScore()
+    private void PostYourScore()
     {
         Debug.Log("Posting score");
         Facebook.instance.getMe((error, result) =>
@@ -216,31 +216,31 @@ public class FacebookRanking : MonoBehaviour
                     if( error2 == null || error2 == string.Empty || error2 == "Null")
                     {
                         Debug.Log(result2.GetType());
-                        var obj = (result2 as Dictionary<string, object>);
+                        var obj = result2 as Dictionary<string, object>;
                         var list = obj["data"] as IList;
                         Debug.Log(list.Count);
                         Debug.Log((result2 as Dictionary<string, object>)["data"].GetType());
                         if (list.Count > 0)
                         {
-                            var test = list[0];
-                            Debug.Log(test.GetType());
+                            var first = list[0];
+                            Debug.Log(first.GetType());
                             Debug.Log("HashStart");
-                            Dictionary<string, object> ht = test as Dictionary<string, object>;
-                            Debug.Log(ht["score"]);
-                            int yourscorez = Convert.ToInt32(ht["score"]);
-                            int youscore = PlayerPrefs.GetInt("score");
+                            Dictionary<string, object> entry = first as Dictionary<string, object>;
+                            Debug.Log(entry["score"]);
+                            int facebookScore = Convert.ToInt32(entry["score"]);
+                            int yourScore = PlayerPrefs.GetInt("score");
 
-                            if (youscore > yourscorez)
+                            if (yourScore > facebookScore)
                             {
-                                Facebook.instance.postScore(youscore, (didPost) => {
+                                Facebook.instance.postScore(yourScore, (didPost) => {
                                     Debug.Log("score did post: " + didPost);
                                 });
                             }
                         }
                         else
                         {
-                            int youscore = PlayerPrefs.GetInt("score");
-                            Facebook.instance.postScore(youscore, (didPost) => {
+                            int yourScore = PlayerPrefs.GetInt("score");
+                            Facebook.instance.postScore(yourScore, (didPost) => {
                                 Debug.Log("score did post: " + didPost);
                             });
                         }
@@ -280,8 +280,8 @@ public class FacebookRanking : MonoBehaviour
              
         Texture2D texPic = www.texture;
 
-        Sprite sprite1 = Sprite.Create(texPic, new Rect(0, 0, texPic.width, texPic.height), new Vector2(5, 0.5f));
-		listAvatar[position - 1].sprite = sprite1;
+        Sprite sprite = Sprite.Create(texPic, new Rect(0, 0, texPic.width, texPic.height), new Vector2(5, 0.5f));
+		listAvatar[position - 1].sprite = sprite;
         m_friendsLoaded++;
     }
 }

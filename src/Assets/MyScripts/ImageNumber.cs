@@ -68,12 +68,12 @@ public class ImageNumber : MonoBehaviour
     }
 
 
-    private float deltal;
+    private float centerOffset;
 
-    public void parseString1(string text)
+    public void parseCenteredText(string text)
     {
         clearOldNumber();
-        scoreAnchorPost.position += new Vector3(deltal, 0, 0);
+        scoreAnchorPost.position += new Vector3(centerOffset, 0, 0);
         float x = 0;
         for (int i = 0; i < text.Length; i++)
         {
@@ -133,8 +133,8 @@ public class ImageNumber : MonoBehaviour
                     break;
             }
         }
-        deltal = (x / 2) - width / 2;
-        scoreAnchorPost.position -= new Vector3(deltal, 0, 0);
+        centerOffset = (x / 2) - width / 2;
+        scoreAnchorPost.position -= new Vector3(centerOffset, 0, 0);
     }
 
     void clearOldNumber()

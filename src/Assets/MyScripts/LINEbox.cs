@@ -19,8 +19,8 @@ public class LINEbox : MonoBehaviour
 
     public void OKClicked()
     {
-        string linString = "http://line.me/R/msg/text/" + System.Uri.EscapeDataString(ShareGame.ShareString());
-        Application.OpenURL(linString);
+        string lineUrl = "http://line.me/R/msg/text/" + System.Uri.EscapeDataString(ShareGame.ShareString());
+        Application.OpenURL(lineUrl);
         CancelClicked();
     }
 }

@@ -53,8 +53,7 @@ class MoveAndRotation : MonoBehaviour
 
     public void createPath()
     {   
-        int column = 0;
-        column = GetComponent<TileView>().column;
+        int column = GetComponent<TileView>().column;
 
         Vector3 firstPos = gameObject.transform.position;
         Vector3 middlePos = Vector3.zero;

@@ -541,7 +541,7 @@ public class PlayingScreen : MonoBehaviour {
 		Debug.Log ("your score: " + yourScore);
 		mission.checkCompletion ();
 		
-		lbYourScore.GetComponent<ImageNumber>().parseString1(yourScore.ToString ());
+		lbYourScore.GetComponent<ImageNumber>().parseCenteredText(yourScore.ToString ());
 
 		losses++;
 		if (losses >= maxLosses) {

@@ -82,16 +82,14 @@ public class ShareGame : MonoBehaviour
 
 				if (FacebookCombo.isSessionValid ()) {
 
-						 int lscore = PlayerPrefs.GetInt ("LastScore");
-						string lasstscore = lscore.ToString ();
+						string lastScore = PlayerPrefs.GetInt ("LastScore").ToString ();
 
-						int hscore = PlayerPrefs.GetInt ("score");
-						string highscore= hscore.ToString();
+						string highscore = PlayerPrefs.GetInt ("score").ToString ();
 
-						string caption = "I just got " + lasstscore + " points in my last play of Zombie Neko! My highest score is "+ highscore +"!";
+						string caption = "I just got " + lastScore + " points in my last play of Zombie Neko! My highest score is "+ highscore +"!";
 
 						if (Application.systemLanguage == SystemLanguage.Japanese) {
-							caption = "今回ゾンビ猫で" + lasstscore + "点取ったよ！ハイスコアは"+highscore+"だよ！";
+							caption = "今回ゾンビ猫で" + lastScore + "点取ったよ！ハイスコアは"+highscore+"だよ！";
 						}
 
 
@@ -124,13 +122,13 @@ public class ShareGame : MonoBehaviour
 		}
 
 		public static string ShareString(){
-			string lasstscore = PlayerPrefs.GetInt ("LastScore").ToString();
+			string lastScore = PlayerPrefs.GetInt ("LastScore").ToString();
 
 			string highscore = PlayerPrefs.GetInt ("score").ToString();
-			string str = "I just got " + lasstscore + " points in my last play of Zombie Neko! My highest score is " + highscore + "! http://app.example/share";
+			string str = "I just got " + lastScore + " points in my last play of Zombie Neko! My highest score is " + highscore + "! http://app.example/share";
 
 			if (Application.systemLanguage == SystemLanguage.Japanese) {
-				str = "今回ゾンビ猫で" + lasstscore + "点取ったよ！ハイスコアは"+highscore+"だよ！ http://app.example/share";
+				str = "今回ゾンビ猫で" + lastScore + "点取ったよ！ハイスコアは"+highscore+"だよ！ http://app.example/share";
 			}
 
 			return str;
