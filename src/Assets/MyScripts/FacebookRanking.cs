@@ -7,7 +7,6 @@ using UnityEngine.UI;
 
 public class FacebookRanking : MonoBehaviour
 {
-    private int m_friendsLoaded;
     private int m_friendsCount;
 	public List<Text> listText = new List<Text>();
 	public List<Text> listTextScore = new List<Text>();
@@ -120,7 +119,6 @@ public class FacebookRanking : MonoBehaviour
             m_friendsCount = dataList.Count;
 			Debug.Log(m_friendsCount);
             int i = 0;
-            m_friendsLoaded = 0;
 			if (m_friendsCount > 5)
 			{
 				m_friendsCount = 5;
@@ -282,6 +280,5 @@ public class FacebookRanking : MonoBehaviour
 
         Sprite sprite = Sprite.Create(texPic, new Rect(0, 0, texPic.width, texPic.height), new Vector2(5, 0.5f));
 		listAvatar[position - 1].sprite = sprite;
-        m_friendsLoaded++;
     }
 }
