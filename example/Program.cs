@@ -1,6 +1,7 @@
 // The start: does the Unity player's part. It loads StartScene, reads one command a line from standard input
 // (click NAME, wait SECONDS, key escape, pause), runs two seconds of game time after each and prints the screen.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,10 +27,16 @@ public static class Program
 				UnityPlayer.Run (2);
 				break;
 			case "wait":
-				UnityPlayer.Run (float.Parse (argument));
+				float seconds;
+				if (!float.TryParse (argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+					goto default;
+				UnityPlayer.Run (seconds);
 				break;
 			case "key":
-				UnityPlayer.PressKey ((KeyCode)Enum.Parse (typeof(KeyCode), argument, true));
+				KeyCode key;
+				if (!Enum.TryParse (argument, true, out key))
+					goto default;
+				UnityPlayer.PressKey (key);
 				UnityPlayer.Run (2);
 				break;
 			case "pause":

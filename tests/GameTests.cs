@@ -45,7 +45,11 @@ public class GameTests
 			game.Play ();
 			Assert.Contains ("musicManager plays music2", game.output.ToString ());
 			game.Board ("234234", "342342", "113423");
-			game.Click ("1-0");
+			Assert.True (UnityPlayer.Click (GameObject.Find ("1-0")));
+			for (int frame = 0; frame < 72; frame++)
+				UnityPlayer.Frame (1 / 240f);
+			Assert.NotNull (GameObject.Find ("removed"));
+			UnityPlayer.Run (2);
 			Assert.Equal (2, game.screen.playingModel.point);
 			Assert.NotNull (GameObject.Find ("score2(Clone)"));
 			Assert.Contains ("plays once breakBlockLow", game.output.ToString ());
@@ -174,6 +178,7 @@ public class GameTests
 			Assert.Equal (1, PlayerPrefs.GetInt ("LastScore"));
 			Assert.Equal ("5,4,3,2,1", PlayerPrefs.GetString ("ListScore"));
 			Assert.NotNull (GameObject.Find ("/ResultScreen/Review(Clone)"));
+			Assert.Equal (-1, PlayerPrefs.GetInt ("gameStartCounter"));
 
 			game.Click ("retryBtn");
 			Assert.True (game.Shows ("playScreenCam"));
@@ -225,6 +230,7 @@ public class GameTests
 			Assert.Equal ("9", Text ("fbScore1"));
 			Assert.Equal (string.Empty, Text ("fbName2"));
 			FacebookRanking ranking = GameObject.Find ("RankFb").GetComponent<FacebookRanking> ();
+			GameObject.Find ("fbAvatar2").GetComponent<Image> ().sprite = GameObject.Find ("fbAvatar1").GetComponent<Image> ().sprite;
 			ranking.GetListScore ();
 			ranking.GetListScore ();
 			UnityPlayer.Run (0.1f);
@@ -296,6 +302,11 @@ public class GameTests
 	[Fact]
 	public void ShareFromTheResultScreenToFacebookTwitterAndLine ()
 	{
+		using (Game earlier = new Game ()) {
+			earlier.Play ();
+			GameOver (earlier);
+			earlier.Click ("shareTwitter");
+		}
 		using (Game game = new Game ()) {
 			game.Play ();
 			GameOver (game);
@@ -307,7 +318,7 @@ public class GameTests
 			Assert.StartsWith ("I just got 1 points", Text ("twitterBox/label"));
 			game.Click ("twitterBox/Image/OK", 0.5f);
 			Assert.Contains ("[twitter] tweet: I just got 1 points in my last play of Zombie Neko! My highest score is 1! http://app.example/share @example_game", game.output.ToString ());
-			Assert.DoesNotContain ("[twitter] tweet: " + Environment.NewLine, game.output.ToString ());
+			Assert.Single (game.output.ToString ().Split (Environment.NewLine), line => line.StartsWith ("[twitter] tweet: "));
 			if (GameObject.Find ("twitterBox/Image/OK") != null)
 				game.Click ("twitterBox/Image/OK", 0.5f);
 			Assert.StartsWith ("Twitterにツイートを投稿しました。", Text ("twitterBox/label"));

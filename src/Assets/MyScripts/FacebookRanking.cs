@@ -154,7 +154,7 @@ public class FacebookRanking : MonoBehaviour
             }
 			for (int j = i; j < 5; j++)
 			{
-				listAvatar[j].sprite = listAvatar[j].sprite;
+				listAvatar[j].sprite = null;
 				listText[j].text = string.Empty;
 				listTextScore[j].text = string.Empty;
 			}
@@ -278,7 +278,7 @@ public class FacebookRanking : MonoBehaviour
              
         Texture2D texPic = www.texture;
 
-        Sprite sprite = Sprite.Create(texPic, new Rect(0, 0, texPic.width, texPic.height), new Vector2(5, 0.5f));
+        Sprite sprite = Sprite.Create(texPic, new Rect(0, 0, texPic.width, texPic.height), new Vector2(0.5f, 0.5f));
 		listAvatar[position - 1].sprite = sprite;
     }
 }

@@ -34,9 +34,9 @@ class MoveAndRotation : MonoBehaviour
                 Application.Quit();
             }
 		if (test) {
-			currentPathPercent += percentsPerSecond * Time.fixedDeltaTime;
+			currentPathPercent += percentsPerSecond * Time.deltaTime;
             iTween.PutOnPath(gameObject, waypointArray, currentPathPercent);
-			transform.Rotate(new Vector3(0, 0, perRotation));
+			transform.Rotate(new Vector3(0, 0, perRotation * Time.deltaTime / Time.fixedDeltaTime));
 			if (currentPathPercent >= 0.99)
 			{
 				test = false;

@@ -69,6 +69,9 @@ public class MusicManager : MonoBehaviour {
     {
         GetComponent<AudioSource>().Pause();
         yield return new WaitForSeconds(duration);
-        GetComponent<AudioSource>().Play();
+        if (!isPause)
+        {
+            GetComponent<AudioSource>().Play();
+        }
     }
 }

@@ -422,7 +422,7 @@ public class PlayingScreen : MonoBehaviour {
 			yield break;
 
 		if (gameStartCounter != -1 && gameStartCounter % 3 == 0) {
-			gameStartCounter = -1;
+			PlayerPrefs.SetInt ("gameStartCounter", gameStartCounter = -1);
 			Transform parent = transform.Find ("/ResultScreen");
 			GameObject review = (GameObject)Instantiate (Resources.Load<GameObject> ("Review"));
 			review.transform.SetParent (parent);

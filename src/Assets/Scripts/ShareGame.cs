@@ -34,6 +34,11 @@ public class ShareGame : MonoBehaviour
 				TwitterManager.loginSucceededEvent += loginSucceeded;
 		}
 
+		void OnDestroy ()
+		{
+				TwitterManager.loginSucceededEvent -= loginSucceeded;
+		}
+
 		private void loginSucceeded (string username)
 		{
 				if (statustwitter != string.Empty)

@@ -99,7 +99,7 @@ public class ButtonScript : MonoBehaviour
 	{
 		Hashtable hash = new Hashtable ();
 		hash.Add ("time", duration);
-		hash.Add ("rotation", new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y, -1440f));
+		hash.Add ("rotation", new Vector3 (0, 0, -1440f));
 		iTween.RotateTo (gameObject, (hash));
 	}
 	
